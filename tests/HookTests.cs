@@ -66,9 +66,9 @@ public class HookTests : GameTest
         World.CardPlay.OnClick();
         Assert.Equal(CardType.Spell, World.CardPlay.PlayedAs);
         Assert.Equal(CardType.Unit, World.CardPlay.GetCurrentCard().Type);
-        World.CardPlay.activeCard = 3;
+        World.CardPlay.activeCard = 0;
         World.CardPlay.OnClick();
-        Assert.Equal(CardType.Spell, World.CardPlay.PlayedAs);
+        Assert.Equal(CardType.Unit, World.CardPlay.PlayedAs);
 
         Start("[Play]\nFixDionaTraps = False\n");
         World.CardPlay.activeCard = 2;
