@@ -48,8 +48,11 @@ public abstract class GameTest : IDisposable
     protected static string Frame(string click = null, KeyCode key = KeyCode.None)
     {
         Host.Click = click;
-        Host.KeysDown.Add(key);
-        Host.KeysHeld.Add(key);
+        if (key != KeyCode.None)
+        {
+            Host.KeysDown.Add(key);
+            Host.KeysHeld.Add(key);
+        }
         Host.Frame();
         return Host.Screen;
     }
