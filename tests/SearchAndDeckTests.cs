@@ -92,7 +92,7 @@ public class SearchAndDeckTests : GameTest
     public void LoadDecksSkipsBadLinesAndCardsAndLimitsDecksToTenCards()
     {
         Start();
-        File.WriteAllText("decks.txt", "0|Good|1|0,2,999,5\nx|Bad number|0|1\n1|Three fields\n2|Many|-1|0,1,2,3,4,5,6,7,8,9,207\n3|Far hero|3|4\n9|Out of range|0|1\n");
+        File.WriteAllText("decks.txt", "0|Good|1|0,2,999,-4,5\nx|Bad number|0|1\n99999999999|Too big|0|1\n1|Three fields\n2|Many|-1|0,1,2,3,4,5,6,7,8,9,207\n3|Far hero|3|4\n4|Negative hero|-2|6\n9|Out of range|0|1\n");
         Frame("Decks");
         Frame("Load Decks");
 
@@ -103,7 +103,8 @@ public class SearchAndDeckTests : GameTest
         Assert.Null(decks[2].LinkedHeroIndex);
         Assert.Null(decks[3].LinkedHeroIndex);
         Assert.Equal(new[] { 4 }, decks[3].CardIDs);
-        Assert.Contains("Loaded 3/5 decks", Log.ToString());
+        Assert.Null(decks[4].LinkedHeroIndex);
+        Assert.Contains("Loaded 4/7 decks", Log.ToString());
     }
 
     [Fact]

@@ -184,8 +184,8 @@ namespace MinionMastersPlusPlus.Menu
                                     try
                                     {
                                         // The counter goes up before parsing, so a line that fails
-                                        // with a FormatException still counts toward the total in
-                                        // "Loaded x/y".
+                                        // with a FormatException or OverflowException still counts
+                                        // toward the total in "Loaded x/y".
                                         num++;
                                         int deckIdx = int.Parse(splits[0]);
                                         string name = splits[1];
@@ -199,10 +199,10 @@ namespace MinionMastersPlusPlus.Menu
                                                 for (int i = 0; i < cards.Length; i++)
                                                 {
                                                     int card = int.Parse(cards[i]);
-                                                    // Card IDs at or beyond the known card count are
-                                                    // dropped. Only the first 10 valid cards are kept,
-                                                    // so extra IDs are ignored without any message.
-                                                    if (card < CardManager.cards.Length)
+                                                    // Negative card IDs and those at or beyond the known
+                                                    // card count are dropped. Only the first 10 valid cards
+                                                    // are kept, so extra IDs are ignored without any message.
+                                                    if (card >= 0 && card < CardManager.cards.Length)
                                                     {
                                                         if (deck.Count < 10)
                                                         {
@@ -222,9 +222,9 @@ namespace MinionMastersPlusPlus.Menu
                                                 PlayerProfile.Profile._decks[deckIdx].CardIDs = new List<int>();
                                             }
                                             PlayerProfile.Profile._decks[deckIdx].Name = name;
-                                            // Both -1 and a hero index past the known heroes leave
-                                            // the deck with no linked hero.
-                                            if (hero == -1)
+                                            // A negative hero index (-1 is written for none) and one
+                                            // past the known heroes leave the deck with no linked hero.
+                                            if (hero < 0)
                                             {
                                                 PlayerProfile.Profile._decks[deckIdx].LinkedHeroIndex = null;
                                             }
@@ -242,7 +242,7 @@ namespace MinionMastersPlusPlus.Menu
                                             success++;
                                         }
                                     }
-                                    catch (FormatException)
+                                    catch (Exception e) when (e is FormatException || e is OverflowException)
                                     {
                                         // Invalid input line, skip
                                     }
