@@ -71,18 +71,18 @@ namespace MinionMastersPlusPlus.Ini
         /// Loads a given key in the ini file.
         /// </summary>
         /// <typeparam name="T">Expected type.</typeparam>
-        /// <param name="key">Ini title.</param>
-        /// <param name="value">Variable name.</param>
+        /// <param name="section">Ini title.</param>
+        /// <param name="key">Variable name.</param>
         /// <param name="result">Default, and where the data is stored.</param>
         /// <returns>Boolean depending on if the load was successful. You don't need to check the result but it's good practice to do it to be sure.</returns>
-        public bool LoadKey<T>(string key, string value, ref T result)
+        public bool LoadKey<T>(string section, string key, ref T result)
         {
             if (iniParser == null || iniData == null)
             {
                 return false;
             }
             // An empty section or key name is refused, and result keeps its default value.
-            if (key.IsNullOrEmpty() || value.IsNullOrEmpty())
+            if (section.IsNullOrEmpty() || key.IsNullOrEmpty())
             {
                 return false;
             }
@@ -93,7 +93,7 @@ namespace MinionMastersPlusPlus.Ini
                 {
                     // Only NotSupportedException is caught here. Other conversion errors, such as
                     // bad text for a number, reach the caller.
-                    result = (T)converter.ConvertFromString(iniData[key][value]);
+                    result = (T)converter.ConvertFromString(iniData[section][key]);
                     return true;
                 }
                 return false;
@@ -108,17 +108,17 @@ namespace MinionMastersPlusPlus.Ini
         /// Sets a given key to a type T.
         /// </summary>
         /// <typeparam name="T">Expected type.</typeparam>
-        /// <param name="key">Ini title.</param>
-        /// <param name="value">Variable name.</param>
+        /// <param name="section">Ini title.</param>
+        /// <param name="key">Variable name.</param>
         /// <param name="data">Typed data.</param>
         /// <returns>Boolean depending on if the save was successful. Like with the Load function, you don't need to check the result if you don't want to.</returns>
-        public bool SaveKey<T>(string key, string value, T data)
+        public bool SaveKey<T>(string section, string key, T data)
         {
             if (iniParser == null || iniData == null)
             {
                 return false;
             }
-            if (key.IsNullOrEmpty() || value.IsNullOrEmpty())
+            if (section.IsNullOrEmpty() || key.IsNullOrEmpty())
             {
                 return false;
             }
@@ -129,7 +129,7 @@ namespace MinionMastersPlusPlus.Ini
                 {
                     // The change is held in memory only. It is written to disk when SaveIni is
                     // called.
-                    iniData[key][value] = converter.ConvertToString(data);
+                    iniData[section][key] = converter.ConvertToString(data);
                     return true;
                 }
                 return false;
