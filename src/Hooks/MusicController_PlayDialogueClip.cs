@@ -10,7 +10,7 @@ namespace MinionMastersPlusPlus.Hooks {
     public static class MusicController_PlayDialogueClip {
 
         [HookAttribute.HookAttribute( "MusicController.PlayDialogueClip", false )]
-        public static bool PlayDialogueClip( MusicController instMusicController, ref DialogueContainer instance, ref AudioPath[] cLip, ref float volume, ref bool ignoreCooldown ) {
+        public static bool PlayDialogueClip( MusicController instMusicController, ref DialogueContainer instance, ref AudioPath[] clips, ref float volume, ref bool ignoreCooldown ) {
             if ( !Settings.IsLoaded() || !Settings.playFixMasterAudio ) {
                 return false;
             }
@@ -19,13 +19,13 @@ namespace MinionMastersPlusPlus.Hooks {
             // this line throws.
             bool dialogueOnCooldown = ((bool) typeof( MusicController ).GetField( "_dialogueIsOnCooldown", BindingFlags.Instance | BindingFlags.NonPublic ).GetValue( instMusicController ));
             // These skipped cases still return true, the same as after playback.
-            if ( (dialogueOnCooldown && !ignoreCooldown) || instMusicController.DialogueAudioSource == null || cLip == null || CsarVoController.instance.CsarVoSoundsource.isPlaying || DialogueContainer.instancePlayer == null ) {
+            if ( (dialogueOnCooldown && !ignoreCooldown) || instMusicController.DialogueAudioSource == null || clips == null || CsarVoController.instance.CsarVoSoundsource.isPlaying || DialogueContainer.instancePlayer == null ) {
                 return true;
             }
 
             // The int overload of Range excludes the upper bound, so index falls in 0..Length-1.
-            int index = UnityEngine.Random.Range( 0, cLip.Length );
-            AudioClip clip = (AudioClip) cLip[index];
+            int index = UnityEngine.Random.Range( 0, clips.Length );
+            AudioClip clip = (AudioClip) clips[index];
             instMusicController.DialogueAudioSource.Stop();
             instMusicController.DialogueAudioSource.clip = clip;
             float characterVolume = instance.CharacterVolume;

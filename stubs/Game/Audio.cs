@@ -38,9 +38,9 @@ public class MusicController
     public float DialogueVolumeController = 1f;
 
     /// <summary>Plays one of the clips at random, centred.</summary>
-    public void PlayDialogueClip(DialogueContainer instance, AudioPath[] cLip, float volume, bool ignoreCooldown)
+    public void PlayDialogueClip(DialogueContainer instance, AudioPath[] clips, float volume, bool ignoreCooldown)
     {
-        if (playDialogueClipHook != null && playDialogueClipHook(this, ref instance, ref cLip, ref volume, ref ignoreCooldown))
+        if (playDialogueClipHook != null && playDialogueClipHook(this, ref instance, ref clips, ref volume, ref ignoreCooldown))
         {
             return;
         }
@@ -49,7 +49,7 @@ public class MusicController
             return;
         }
         DialogueAudioSource.Stop();
-        DialogueAudioSource.clip = (AudioClip)cLip[Random.Range(0, cLip.Length)];
+        DialogueAudioSource.clip = (AudioClip)clips[Random.Range(0, clips.Length)];
         DialogueAudioSource.volume = instance.CharacterVolume * volume * DialogueVolumeController;
         DialogueAudioSource.panStereo = 0f;
         DialogueAudioSource.Play();
