@@ -23,13 +23,13 @@ namespace MinionMastersPlusPlus.Hooks
             }
             // Search reacts to typing with a delay of 1.
             instDeckbuildingAvailableCardsView.SearchDelay = 1f;
-            bool special = false;
+            bool random = false;
             List<int> list = (List<int>)typeof(DeckbuildingAvailableCardsView).GetField("_orderedCardIndecies", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(instDeckbuildingAvailableCardsView);
             if (instDeckbuildingAvailableCardsView.SearchField != null && !string.IsNullOrEmpty(instDeckbuildingAvailableCardsView.SearchField.text))
             {
                 List<int> inList = new List<int>();
                 EnhancedSearch instEnhancedSearch = new EnhancedSearch();
-                instEnhancedSearch.Setup(instDeckbuildingAvailableCardsView.SearchField.text, ref special);
+                instEnhancedSearch.Setup(instDeckbuildingAvailableCardsView.SearchField.text, ref random);
                 for (int i = 0; i < list.Count; i++)
                 {
                     if (instEnhancedSearch.IsCardIncluded(instDeckbuildingAvailableCardsView, list[i]))
@@ -37,9 +37,9 @@ namespace MinionMastersPlusPlus.Hooks
                         inList.Add(list[i]);
                     }
                 }
-                // The query can turn on a special mode. That mode returns up to 10 matches picked
+                // The query can turn on a random mode. That mode returns up to 10 matches picked
                 // at random with no repeats, so the result changes on every call.
-                if (special)
+                if (random)
                 {
                     List<int> outList = new List<int>();
                     Random rng = new Random();
