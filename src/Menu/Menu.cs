@@ -127,7 +127,7 @@ namespace MinionMastersPlusPlus.Menu
                 // Load Decks reads this same format.
                 if (GUILayout.Button("Save Decks"))
                 {
-                    int num = 0;
+                    int saved = 0;
                     // Passing false overwrites the file, so every save replaces the whole file
                     // rather than adding to it.
                     StreamWriter writer = new StreamWriter("decks.txt", false);
@@ -155,19 +155,19 @@ namespace MinionMastersPlusPlus.Menu
                             {
                                 string toWrite = string.Format("{0}|{1}|{2}|{3}\n", deckIdx, name, hero, deck);
                                 writer.Write(toWrite);
-                                num++;
+                                saved++;
                             }
                         }
                     }
                     writer.Close();
-                    Debug.Log(string.Format("Saved {0} decks", num));
+                    Debug.Log(string.Format("Saved {0} decks", saved));
                 }
                 if (GUILayout.Button("Load Decks"))
                 {
                     if (File.Exists("decks.txt"))
                     {
                         int success = 0;
-                        int num = 0;
+                        int total = 0;
                         string line;
                         StreamReader reader = new StreamReader("decks.txt");
                         while ((line = reader.ReadLine()) != null)
@@ -186,7 +186,7 @@ namespace MinionMastersPlusPlus.Menu
                                         // The counter goes up before parsing, so a line that fails
                                         // with a FormatException or OverflowException still counts
                                         // toward the total in "Loaded x/y".
-                                        num++;
+                                        total++;
                                         int deckIdx = int.Parse(splits[0]);
                                         string name = splits[1];
                                         int hero = int.Parse(splits[2]);
@@ -250,7 +250,7 @@ namespace MinionMastersPlusPlus.Menu
                             }
                         }
                         reader.Close();
-                        Debug.Log(string.Format("Loaded {0}/{1} decks", success, num));
+                        Debug.Log(string.Format("Loaded {0}/{1} decks", success, total));
                     }
                 }
                 GUILayout.Space(10);
