@@ -2,7 +2,6 @@ using BetaDwarf.Network.Messaging;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Object = System.Object;
 
 namespace MinionMastersPlusPlus.Hooks {
 
@@ -46,9 +45,8 @@ namespace MinionMastersPlusPlus.Hooks {
                 for ( int i = 0; i < lastMatchFoundMessage.Bots.Count; i++ ) {
                     BotMember botMember = lastMatchFoundMessage.Bots[ i ];
                     if ( botMember != null ) {
-                        Debug.Log( String.Format( "Bot {0} Info\nPlayer Id: {1}\nName: {2}\nTeam: {3}\nRank: {4}\nDifficulty Multiplier: {5}", new Object[] {
-                            i, botMember.PlayerId, botMember.Name, botMember.TeamIndex, GetRank( botMember.BotRank ), botMember.DifficultyMultiplier
-                        } ) );
+                        Debug.Log( String.Format( "Bot {0} Info\nPlayer Id: {1}\nName: {2}\nTeam: {3}\nRank: {4}\nDifficulty Multiplier: {5}",
+                            i, botMember.PlayerId, botMember.Name, botMember.TeamIndex, GetRank( botMember.BotRank ), botMember.DifficultyMultiplier ) );
                     }
                 }
                 
