@@ -76,8 +76,7 @@ namespace MinionMastersPlusPlus.Hooks
                                 {
                                     last = "More than a month ago";
                                 }
-                                string line = string.Format("{0},{1},{2},{3},{4},{5},{6},{7}", name, level, status, last, gcache, gpass, gcont, gseas);
-                                writer.WriteLine(line);
+                                writer.WriteLine(string.Format("{0},{1},{2},{3},{4},{5},{6},{7}", name, level, status, last, gcache, gpass, gcont, gseas));
                             }
                         }
                         writer.Close();

@@ -28,9 +28,8 @@ namespace MinionMastersPlusPlus.Hooks {
             AudioClip clip = (AudioClip) clips[index];
             instMusicController.DialogueAudioSource.Stop();
             instMusicController.DialogueAudioSource.clip = clip;
-            float characterVolume = instance.CharacterVolume;
             // For example, character volume 0.8, call volume 1.0 and controller 0.5 give 0.4.
-            instMusicController.DialogueAudioSource.volume = characterVolume * volume * instMusicController.DialogueVolumeController;
+            instMusicController.DialogueAudioSource.volume = instance.CharacterVolume * volume * instMusicController.DialogueVolumeController;
             if ( LoadingManager.IsInGameScene ) {
                 // Player and allied voices pan left (-0.5) and all others pan right (0.5). Outside
                 // the game scene the sound stays centred.

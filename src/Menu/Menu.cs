@@ -153,8 +153,7 @@ namespace MinionMastersPlusPlus.Menu
                             // when loaded.
                             if (!name.IsNullOrEmpty() || !deck.IsNullOrEmpty())
                             {
-                                string toWrite = string.Format("{0}|{1}|{2}|{3}\n", deckIdx, name, hero, deck);
-                                writer.Write(toWrite);
+                                writer.Write(string.Format("{0}|{1}|{2}|{3}\n", deckIdx, name, hero, deck));
                                 saved++;
                             }
                         }
