@@ -77,7 +77,7 @@ namespace MinionMastersPlusPlus.CardSearchPlusPlus {
 
             // This check runs before trimming, so a leading space makes the input a structured
             // search.
-            defaultSearch = Search.First<char>() == '!';
+            defaultSearch = Search.First() == '!';
             if ( defaultSearch ) {                
                 defaultSearchString = Search.Substring( 1 ).ToLower();
                 return true;
@@ -372,7 +372,7 @@ namespace MinionMastersPlusPlus.CardSearchPlusPlus {
         /// term.
         /// </summary>
         private bool TierCompare( int cardTier, string compareTier, CompareOperatorsEnum compareType ) {
-            switch ( compareTier.First<char>() ) {
+            switch ( compareTier.First() ) {
                 case '0':
                 case 'n':
                     return IntCompare( cardTier, 0, compareType );
@@ -397,7 +397,7 @@ namespace MinionMastersPlusPlus.CardSearchPlusPlus {
         /// works, and "rarity=12" is read as 1.
         /// </summary>
         private bool RarityCompare( int cardRarity, string compareRarity, CompareOperatorsEnum compareType ) {
-            switch ( compareRarity.First<char>() ) {
+            switch ( compareRarity.First() ) {
                 case '-':
                 case 'n':
                     return IntCompare( cardRarity, -1, compareType );
@@ -431,7 +431,7 @@ namespace MinionMastersPlusPlus.CardSearchPlusPlus {
         /// other character matches nothing.
         /// </summary>
         private bool RandomCompare( bool cardExclude, string compareExclude ) {
-            switch ( compareExclude.First<char>() ) {
+            switch ( compareExclude.First() ) {
                 case '0':
                 case 'f':
                     return cardExclude;
@@ -448,7 +448,7 @@ namespace MinionMastersPlusPlus.CardSearchPlusPlus {
         /// character matches nothing.
         /// </summary>
         private bool GuildCompare( Card card, string compareGuild ) {
-            switch ( compareGuild.First<char>() ) {
+            switch ( compareGuild.First() ) {
                 case '1':
                 case 't':
                 case 'y':
@@ -466,7 +466,7 @@ namespace MinionMastersPlusPlus.CardSearchPlusPlus {
         /// Uses the same character rules as GuildCompare, applied to ownership.
         /// </summary>
         private bool OwnedCheck( Card card, string check ) {
-            switch ( check.First<char>() ) {
+            switch ( check.First() ) {
                 case '1':
                 case 't':
                 case 'y':
